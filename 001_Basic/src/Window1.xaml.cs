@@ -1,0 +1,141 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Shapes;
+using System.Windows.Forms;
+
+using LogicNP.ShComboBoxControl;
+
+namespace Basic
+{
+    /// <summary>
+    /// Interaction logic for Window1.xaml
+    /// </summary>
+
+    public partial class Window1 : System.Windows.Window
+    {
+        public Window1()
+        {
+            InitializeComponent();
+        }
+
+        private void btnItemCount_Click(object sender, RoutedEventArgs e)
+        {
+            // The name is fully qualified because both System.Windows and System.Windows.Forms
+            // define MessageBox.
+            System.Windows.Forms.MessageBox.Show("Items Count = " + shCmbBox.ItemsCount.ToString(), 
+                "ItemsCount");
+        }
+
+        private void btnSelectedItemInfo_Click(object sender, RoutedEventArgs e)
+        {
+            LogicNP.ShComboBoxControl.ComboBoxItem cmbBoxItem = shCmbBox.SelectedItem;
+
+            // When nothing is selected there is nothing to show, so the handler returns quietly.
+            if (cmbBoxItem == null)
+                return;
+
+            string sInfo = "Display name = " + cmbBoxItem.DisplayName;
+            sInfo += "\nPath = " + cmbBoxItem.Path;
+            sInfo += "\nChildren = " + cmbBoxItem.Children;
+            sInfo += "\nItem Indent = " + cmbBoxItem.ItemIndent;
+            sInfo += "\nItem Index = " + cmbBoxItem.ItemIndex;
+            sInfo += "\nIcon Index = " + cmbBoxItem.IconIndex;
+
+            System.Windows.Forms.MessageBox.Show(sInfo, "Selected ComboBoxItem Info.");
+        }
+
+        private void btnPreviousItemInfo_Click(object sender, RoutedEventArgs e)
+        {
+            LogicNP.ShComboBoxControl.ComboBoxItem cmbBoxItem = shCmbBox.SelectedItem.PreviousItem;
+
+            // If the selected entry has no previous item, no message is shown.
+            if (cmbBoxItem == null)
+                return;
+
+            string sInfo = "Display name = " + cmbBoxItem.DisplayName;
+            sInfo += "\nPath = " + cmbBoxItem.Path;
+            sInfo += "\nChildren = " + cmbBoxItem.Children;
+            sInfo += "\nItem Indent = " + cmbBoxItem.ItemIndent;
+            sInfo += "\nItem Index = " + cmbBoxItem.ItemIndex;
+            sInfo += "\nIcon Index = " + cmbBoxItem.IconIndex;
+
+            System.Windows.Forms.MessageBox.Show(sInfo, "Selected ComboBoxItem Info.");
+        }
+
+        private void btnNextItemInfo_Click(object sender, RoutedEventArgs e)
+        {
+            LogicNP.ShComboBoxControl.ComboBoxItem cmbBoxItem = shCmbBox.SelectedItem.NextItem;
+
+            // If the selected entry has no next item, no message is shown.
+            if (cmbBoxItem == null)
+                return;
+
+            string sInfo = "Display name = " + cmbBoxItem.DisplayName;
+            sInfo += "\nPath = " + cmbBoxItem.Path;
+            sInfo += "\nChildren = " + cmbBoxItem.Children;
+            sInfo += "\nItem Indent = " + cmbBoxItem.ItemIndent;
+            sInfo += "\nItem Index = " + cmbBoxItem.ItemIndex;
+            sInfo += "\nIcon Index = " + cmbBoxItem.IconIndex;
+
+            System.Windows.Forms.MessageBox.Show(sInfo, "Selected ComboBoxItem Info.");
+        }
+
+        private void btnGoUp_Click(object sender, RoutedEventArgs e)
+        {
+            shCmbBox.GoUp();
+        }
+
+        private void btnSetPath_Click(object sender, RoutedEventArgs e)
+        {
+            shCmbBox.SetPath(txtPath.Text);
+        }
+
+        private void btnSelItem_Click(object sender, RoutedEventArgs e)
+        {
+            // Text that is not a base-10 integer makes Convert.ToInt32 throw, and this handler
+            // does not catch it.
+            shCmbBox.SelectItem(Convert.ToInt32(txtSelItemIndex.Text, 10));
+        }
+
+        private void btnSetDropDownLines_Click(object sender, RoutedEventArgs e)
+        {
+            // The same parsing rule applies here as for the item index.
+            shCmbBox.DropDownLines = Convert.ToInt32(txtDropDownLines.Text, 10);
+        }
+
+        private void chkEnable_Checked(object sender, RoutedEventArgs e)
+        {
+            // Both Checked and Unchecked are wired to this handler, so it reads the box's current
+            // state instead of relying on which event fired.
+            shCmbBox.IsEnabled = (bool)chkEnable.IsChecked.Value;
+        }
+
+        private void chkShowFiles_Checked(object sender, RoutedEventArgs e)
+        {
+            shCmbBox.ShowFile = (bool)chkShowFiles.IsChecked.Value;
+        }
+
+        private void chkShowOverlayIcons_Checked(object sender, RoutedEventArgs e)
+        {
+            shCmbBox.ShowOverlayIcon = (bool)chkShowOverlayIcons.IsChecked.Value;
+        }
+
+        private void chkShowFullPath_Checked(object sender, RoutedEventArgs e)
+        {
+            shCmbBox.ShowFullPath = (bool)chkShowFullPath.IsChecked.Value;
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Writing IsChecked here raises each box's Checked or Unchecked handler, which writes
+            // the same value back to the control. Each handler touches only its own property, so
+            // the order of these lines does not matter.
+            chkEnable.IsChecked = shCmbBox.IsEnabled;
+            chkShowFiles.IsChecked = shCmbBox.ShowFile;
+            chkShowFullPath.IsChecked = shCmbBox.ShowFullPath;
+            chkShowOverlayIcons.IsChecked = shCmbBox.ShowOverlayIcon;
+            txtDropDownLines.Text = shCmbBox.DropDownLines.ToString();
+        }
+    }
+}

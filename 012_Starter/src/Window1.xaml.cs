@@ -1,0 +1,254 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Shapes;
+using System.IO;
+
+namespace Starter
+{
+    /// <summary>
+    /// Interaction logic for Window1.xaml
+    /// </summary>
+    public partial class Window1 : Window
+    {
+        public Window1()
+        {
+            InitializeComponent();
+        }
+
+        //
+        // source folder choosen
+        //
+        private void btnSrcFolder_Click(object sender, RoutedEventArgs e)
+        {
+            // Show the FolderBrowserDialog.
+            string result = BrowseFolder.GetPath("Choose a Source folder");
+
+            // GetPath returns an empty string when the dialog is cancelled, so nothing is added.
+            if (result == "")
+                return;            
+                
+                
+            // GetPath always appends a trailing backslash, so it is stripped before storing; e.g.
+            // C:\Temp\ becomes C:\Temp.
+            if (result.EndsWith(@"\"))
+            {
+                result = result.TrimEnd(new char[] { '\\' });
+            }
+                
+
+            // add it to the shell data object for the copy/for the move
+            // or delete or rename operation
+            shellFileOperation1.SourceFiles.Add(result);
+
+            // add it to the list box
+            lstSource.Items.Add(result);
+
+        }
+
+
+        private void btnSrcFile_Click(object sender, RoutedEventArgs e)
+        {
+            // Show the OpenFileDialog.
+            System.Windows.Forms.OpenFileDialog folderBrowserDialog1 = new System.Windows.Forms.OpenFileDialog();
+            folderBrowserDialog1.Multiselect = true;
+            folderBrowserDialog1.ShowDialog();
+            string result = folderBrowserDialog1.FileName;
+
+            // FileName stays empty when the file dialog is cancelled, so nothing is added.
+            if (result == "")
+                return;
+
+
+            // add it to the shell data object for the copy/for the move
+            // or delete or rename operation
+            shellFileOperation1.SourceFiles.Add(result);
+
+            // add it to the list box
+            lstSource.Items.Add(result);
+
+        }
+
+        //
+        // destination folder, choosen
+        //
+        private void btnDestFolder_Click(object sender, RoutedEventArgs e)
+        {
+            // Show the FolderBrowserDialog.
+            string result = BrowseFolder.GetPath("Choose a Destination folder");
+
+            // An empty string means the folder dialog was cancelled.
+            if (result == "")
+                return;            
+                
+                
+            // Same trailing-backslash trim as for source folders, so both lists hold paths in one
+            // form.
+            if (result.EndsWith(@"\"))
+            {
+                result = result.TrimEnd(new char[] { '\\' });
+            }
+                
+            // add it to the shell data object for the copy/for the move
+            // or delete or rename operation
+            shellFileOperation1.DestinationFiles.Add(result);
+
+            // add it to the list box
+            lstDestination.Items.Add(result);
+
+        }
+
+
+        //
+        // The copy operation.
+        //
+        private void btnCopy_Click(object sender, RoutedEventArgs e)
+        {
+            // Perform the copy operation
+            shellFileOperation1.Copy();
+
+            // refresh the list boxes from the shell file operation file collections
+            UpdateSourceAndDestinationList();
+
+        }
+
+
+        //
+        // The move operation
+        //
+        private void btnMove_Click(object sender, RoutedEventArgs e)
+        {
+            // perform the move operation
+            shellFileOperation1.Move();
+
+            // refresh the list boxes from the shell file operation file collections
+            UpdateSourceAndDestinationList();
+        }
+
+
+        //
+        // Delete files
+        //
+        private void btnDelete_Click(object sender, RoutedEventArgs e)
+        {
+            // perform the delete operation
+            shellFileOperation1.Delete();
+
+            // refresh the list boxes from the shell file operation file collections
+            UpdateSourceAndDestinationList();
+        }
+
+
+        //
+        // rename the first filename in the file list.
+        //
+        private void btnRename_Click(object sender, RoutedEventArgs e)
+        {
+            // With no source item there is nothing to rename, and Items[0] would throw.
+            if (lstSource.Items.Count <= 0)
+                return;
+
+            // get the new file name based the first item in the list box
+            string str = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(lstSource.Items[0].ToString()),
+                            txtNewName.Text);
+
+            // add the rename file (destination); the (source) file is already added
+            shellFileOperation1.DestinationFiles.Add(str);
+
+            // perform the rename operation
+            shellFileOperation1.Rename();
+
+            // refresh the list boxes from the shell file operation file collections
+            UpdateSourceAndDestinationList();
+        }
+
+
+        //
+        // change the progress dialog text
+        //
+        private void txtProgressDlg_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Runs on every keystroke, so the component always holds the box's current text.
+            shellFileOperation1.ProgressDialogText = this.txtProgressDlg.Text;
+        }
+
+
+        //
+        // Warn before items are deleted permanently
+        //
+        private void chkDeleteConformation_Checked(object sender, RoutedEventArgs e)
+        {
+            // Checked and Unchecked share this handler, so the current state is read here;
+            // IsChecked is bool?, and a null state counts as unchecked.
+            if (this.chkDeleteConformation.IsChecked == true)
+                shellFileOperation1.Flags |= (LogicNP.ShellObjects.ShellFileOperationFlags.WantNukeWarning);
+            else
+                shellFileOperation1.Flags &= ~(LogicNP.ShellObjects.ShellFileOperationFlags.WantNukeWarning);
+        }
+
+
+        //
+        // update the Source and Destination file list
+        //        
+        private void UpdateSourceAndDestinationList()
+        {
+            // Clearing first keeps repeated refreshes from duplicating entries. The lists then
+            // mirror the component's collections, including the destination path that Rename adds
+            // without touching the list box.
+            lstSource.Items.Clear();
+            lstDestination.Items.Clear();
+
+            foreach( string f in shellFileOperation1.SourceFiles )
+            {
+                lstSource.Items.Add(f);
+            }
+            
+            foreach( string d in shellFileOperation1.DestinationFiles )
+            {
+                lstDestination.Items.Add(d);
+            }
+        }
+
+
+        //
+        // Show or hide progress dialog
+        //
+        private void chkProgDlg_Checked(object sender, RoutedEventArgs e)
+        {
+            // The flag is inverted: checking the box clears Silent so the dialog shows, and
+            // unchecking sets it.
+            if (this.chkProgDlg.IsChecked == true)
+                shellFileOperation1.Flags &= ~LogicNP.ShellObjects.ShellFileOperationFlags.Silent;
+            else
+                shellFileOperation1.Flags |= LogicNP.ShellObjects.ShellFileOperationFlags.Silent;
+        }
+
+
+        //
+        // Initial program load
+        //
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Delet confirmation dialog
+            chkDeleteConformation.IsChecked = true;
+            // Setting IsChecked raises the Checked handlers, so the component's flags are set from
+            // these starting values.
+            chkProgDlg.IsChecked = true;
+
+            txtProgressDlg.Text = "Shell File Operation Demo";
+            shellFileOperation1.ProgressDialogText = this.txtProgressDlg.Text;
+        }
+
+        
+    }
+
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method | AttributeTargets.Interface, AllowMultiple = true, Inherited = false)]
+    public sealed class SuppressUnmanagedCodeSecurityAttribute : Attribute
+    {
+        public SuppressUnmanagedCodeSecurityAttribute() { }
+    }
+
+
+
+}

@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace Starter {
+    public partial class App : System.Windows.Application {
+    }
+}

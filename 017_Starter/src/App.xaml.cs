@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Starter
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,31 @@
+namespace Basic {
+    using System;
+    using System.Windows;
+    
+    
+    /// <summary>
+    /// App
+    /// </summary>
+    public partial class App : System.Windows.Application {
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent() {
+            
+            #line 1 "..\..\App.xaml"
+            this.StartupUri = new System.Uri("Window1.xaml", System.UriKind.Relative);
+            
+            #line default
+            #line hidden
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.STAThreadAttribute()]
+        public static void Main() {
+            App app = new App();
+            app.InitializeComponent();
+            app.Run();
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Media;
+
+using LogicNP.ShellObjects;
+
+namespace Basic
+{
+    /// <summary>
+    /// Interaction logic for Window1.xaml
+    /// </summary>
+    /// 
+    public partial class Window1 : Window
+    {
+        public Window1()
+        {
+            InitializeComponent();
+        }
+
+        private void btnOpenShortcut_Click(object sender, RoutedEventArgs e)
+        {
+            System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
+
+            ofd.DefaultExt = "url";
+            ofd.Filter = "Internet Shortcuts(*.url)|*.url";
+            ofd.Title = "Select shortcut";
+
+            ofd.ShowDialog();
+
+            // ShowDialog's result is ignored here; a cancelled dialog leaves FileName empty, so
+            // this check is the only cancel guard.
+            if ( ofd.FileName == "" )
+                return;
+
+            urlLnk.LoadFromFile( ofd.FileName );
+            
+            txtUrl.Text = urlLnk.Url;
+            txtWrkDir.Text = urlLnk.WorkingDirectory;
+            txtIcnInx.Text = urlLnk.IconIndex.ToString();
+            txtIcnLoc.Text = urlLnk.IconFile;
+            txtDscr.Text = urlLnk.Description;
+            txtComment.Text = urlLnk.Comments;
+            txtHtKy.Text = urlLnk.Hotkey.ToString();
+            txtWhtNw.Text = urlLnk.WhatsNew;
+            txtAuthor.Text = urlLnk.Author;
+
+            // Any show command other than Normal or Maximized lands on the third item.
+            if ( urlLnk.ShowCommand == ShowCommand.Normal )
+                cmbShwCmd.SelectedIndex = 0;
+            else if ( urlLnk.ShowCommand == ShowCommand.Maximized )
+                cmbShwCmd.SelectedIndex = 1;
+            else
+                cmbShwCmd.SelectedIndex = 2;
+
+        }
+
+        private void btnSaveShortcut_Click(object sender, RoutedEventArgs e)
+        {
+            System.Windows.Forms.SaveFileDialog ofd = new System.Windows.Forms.SaveFileDialog();
+
+            ofd.DefaultExt = "url";
+            ofd.FileName = "doc1";
+            ofd.Filter = "Internet Shortcuts(*.url)|*.url";
+            ofd.Title = "Save Shortcut";
+
+            if ( ofd.ShowDialog() != System.Windows.Forms.DialogResult.OK )
+                return;
+
+            if ( ofd.FileName == "" )
+                return;
+
+            // Runs before the assignments below, so it cannot wipe them.
+            urlLnk.Clear();
+
+            urlLnk.Url = txtUrl.Text;
+            urlLnk.WorkingDirectory = txtWrkDir.Text;
+            urlLnk.IconFile = txtIcnLoc.Text;
+
+            string hotKey = txtHtKy.Text;
+
+            // Hotkey text that is not a whole number is ignored and the save continues.
+            try
+            {
+                urlLnk.Hotkey = (Hotkey)Int32.Parse(hotKey);
+            }
+            catch { }
+
+            // A blank or non-numeric icon index throws here, before SaveToFile, so no file is
+            // written.
+            urlLnk.IconIndex = Int32.Parse(txtIcnInx.Text);
+            urlLnk.Description = txtDscr.Text;
+            // Indexes follow the combo box item order: Normal, Maximized, Minimized.
+            if (cmbShwCmd.SelectedIndex == 0 )
+                urlLnk.ShowCommand = ShowCommand.Normal;
+            else if ( cmbShwCmd.SelectedIndex == 1 )
+                urlLnk.ShowCommand = ShowCommand.Maximized;
+            else
+                urlLnk.ShowCommand = ShowCommand.ShowMinimizedNoFocus;
+
+            urlLnk.SaveToFile( ofd.FileName );
+
+        }
+
+
+    }
+}
