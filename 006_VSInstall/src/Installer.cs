@@ -119,6 +119,9 @@ namespace VSInstall
 					allArgs+= " " + StrQuote(args[i]);
 				}
 
+				FormWait formWait = new FormWait(args[0] == "-i", args[1].Split(',')[0]);
+				formWait.Show();
+				formWait.Refresh();
 				if (IsVS2005Installed())
 				{
 					RunProcessSimple(Path.Combine(path, "VSInstall2005.exe"), allArgs);
@@ -134,6 +137,7 @@ namespace VSInstall
 					}
 				}
 
+				formWait.Close();
 				// Now the info screen
 				if (args[0] == "-i")
 				{

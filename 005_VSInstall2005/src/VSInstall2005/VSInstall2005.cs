@@ -121,7 +121,7 @@ namespace VSInstall2005
                 if (wpf)
                 {
                     // Stored as the string "1", not as a DWORD.
-                    key.SetValue("WPFControls", 1, RegistryValueKind.String );
+                    key.SetValue("WPFControls", "1", RegistryValueKind.String );
 
                 }
                 key.Close();
