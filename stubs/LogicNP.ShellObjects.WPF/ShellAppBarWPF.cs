@@ -1,0 +1,245 @@
+// Stand-in for the vendor's app bar component (the real assembly can't be had). It docks its host
+// window to an edge of the screen's work area with plain WPF; it does not register a Windows app bar.
+using System;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Interop;
+
+namespace LogicNP.ShellObjects
+{
+    public enum DockingEdges
+    {
+        None,
+        Left,
+        Top,
+        Right,
+        Bottom
+    }
+
+    /// <summary>
+    /// Edges that a window dragged by the user may dock to; None is a flag of its own that lets it
+    /// be dragged off its edge.
+    /// </summary>
+    [Flags]
+    public enum DragDockingEdges
+    {
+        None = 1,
+        Left = 2,
+        Top = 4,
+        Right = 8,
+        Bottom = 16
+    }
+
+    public class ShellAppBarWPF : FrameworkElement
+    {
+        const int WM_EXITSIZEMOVE = 0x0232;
+        // What stays on screen of an auto-hidden bar.
+        const double HiddenStrip = 3;
+
+        Window hostWindow;
+        DockingEdges dockingEdge = DockingEdges.None;
+        Rect undockedBounds;
+        bool autoHide;
+        bool isAutoHidden;
+        bool allowResize = true;
+        bool alwaysOnTop;
+
+        public event EventHandler DockingEdgeChanged;
+
+        public DragDockingEdges AllowedDragDockingEdges { get; set; } =
+            DragDockingEdges.None | DragDockingEdges.Left | DragDockingEdges.Top | DragDockingEdges.Right | DragDockingEdges.Bottom;
+
+        public Window HostWindow
+        {
+            get { return hostWindow; }
+            set
+            {
+                if (hostWindow != null)
+                {
+                    hostWindow.MouseEnter -= HostWindow_MouseEnter;
+                    hostWindow.MouseLeave -= HostWindow_MouseLeave;
+                }
+                hostWindow = value;
+                if (hostWindow == null)
+                    return;
+                hostWindow.MouseEnter += HostWindow_MouseEnter;
+                hostWindow.MouseLeave += HostWindow_MouseLeave;
+                HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(hostWindow).EnsureHandle());
+                source.AddHook(HostWindowHook);
+                hostWindow.Topmost = alwaysOnTop;
+                ApplyResizeMode();
+                Dock();
+            }
+        }
+
+        public DockingEdges DockingEdge
+        {
+            get { return dockingEdge; }
+            set
+            {
+                if (value == dockingEdge)
+                    return;
+                if (dockingEdge == DockingEdges.None && hostWindow != null)
+                    undockedBounds = new Rect(hostWindow.Left, hostWindow.Top, hostWindow.Width, hostWindow.Height);
+                dockingEdge = value;
+                isAutoHidden = false;
+                Dock();
+                if (DockingEdgeChanged != null)
+                    DockingEdgeChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public bool AutoHide
+        {
+            get { return autoHide; }
+            set
+            {
+                autoHide = value;
+                isAutoHidden = false;
+                Dock();
+            }
+        }
+
+        public bool IsAutoHidden
+        {
+            get { return isAutoHidden; }
+        }
+
+        public bool AlwaysOnTop
+        {
+            get { return alwaysOnTop; }
+            set
+            {
+                alwaysOnTop = value;
+                if (hostWindow != null)
+                    hostWindow.Topmost = value;
+            }
+        }
+
+        public bool AllowResize
+        {
+            get { return allowResize; }
+            set
+            {
+                allowResize = value;
+                ApplyResizeMode();
+            }
+        }
+
+        void ApplyResizeMode()
+        {
+            if (hostWindow != null)
+                hostWindow.ResizeMode = allowResize ? ResizeMode.CanResize : ResizeMode.NoResize;
+        }
+
+        /// <summary>
+        /// Puts the host window against its edge of the work area, stretched along it; a docked bar
+        /// that auto-hides goes there only when the mouse leaves it. Undocking restores the size
+        /// and place the window had before it was docked.
+        /// </summary>
+        void Dock()
+        {
+            if (hostWindow == null)
+                return;
+            Rect area = SystemParameters.WorkArea;
+            Window w = hostWindow;
+            switch (dockingEdge)
+            {
+                case DockingEdges.None:
+                    if (!undockedBounds.IsEmpty)
+                    {
+                        w.Left = undockedBounds.Left;
+                        w.Top = undockedBounds.Top;
+                        w.Width = undockedBounds.Width;
+                        w.Height = undockedBounds.Height;
+                    }
+                    return;
+                case DockingEdges.Left:
+                case DockingEdges.Right:
+                    w.Top = area.Top;
+                    w.Height = area.Height;
+                    w.Left = dockingEdge == DockingEdges.Left ? area.Left : area.Right - w.Width;
+                    break;
+                default:
+                    w.Left = area.Left;
+                    w.Width = area.Width;
+                    w.Top = dockingEdge == DockingEdges.Top ? area.Top : area.Bottom - w.Height;
+                    break;
+            }
+            if (!autoHide)
+                return;
+            if (!w.IsMouseOver || isAutoHidden)
+                SlideAway();
+        }
+
+        void SlideAway()
+        {
+            Rect area = SystemParameters.WorkArea;
+            Window w = hostWindow;
+            isAutoHidden = true;
+            if (dockingEdge == DockingEdges.Left)
+                w.Left = area.Left - w.Width + HiddenStrip;
+            else if (dockingEdge == DockingEdges.Right)
+                w.Left = area.Right - HiddenStrip;
+            else if (dockingEdge == DockingEdges.Top)
+                w.Top = area.Top - w.Height + HiddenStrip;
+            else
+                w.Top = area.Bottom - HiddenStrip;
+        }
+
+        void HostWindow_MouseEnter(object sender, MouseEventArgs e)
+        {
+            if (isAutoHidden)
+            {
+                isAutoHidden = false;
+                Dock();
+            }
+        }
+
+        void HostWindow_MouseLeave(object sender, MouseEventArgs e)
+        {
+            if (autoHide && dockingEdge != DockingEdges.None && !isAutoHidden)
+                SlideAway();
+        }
+
+        /// <summary>
+        /// When the user ends a drag of the window, it docks to the edge that the mouse is nearest
+        /// (within a quarter of the work area), or undocks in the middle, where allowed; else it
+        /// goes back to its edge.
+        /// </summary>
+        IntPtr HostWindowHook(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            if (msg == WM_EXITSIZEMOVE)
+            {
+                Point mouse = hostWindow.PointToScreen(Mouse.GetPosition(hostWindow));
+                DockingEdges target = EdgeAt(mouse);
+                DragDockingEdges allowed = target == DockingEdges.None ? DragDockingEdges.None
+                    : (DragDockingEdges)(1 << (int)target);
+                if (target != dockingEdge && (AllowedDragDockingEdges & allowed) != 0)
+                {
+                    DockingEdge = target;
+                }
+                else
+                {
+                    Dock();
+                }
+            }
+            return IntPtr.Zero;
+        }
+
+        static DockingEdges EdgeAt(Point p)
+        {
+            Rect area = SystemParameters.WorkArea;
+            double left = (p.X - area.Left) / area.Width;
+            double top = (p.Y - area.Top) / area.Height;
+            double nearest = Math.Min(Math.Min(left, 1 - left), Math.Min(top, 1 - top));
+            if (nearest > 0.25)
+                return DockingEdges.None;
+            if (nearest == left)
+                return DockingEdges.Left;
+            if (nearest == 1 - left)
+                return DockingEdges.Right;
+            return nearest == top ? DockingEdges.Top : DockingEdges.Bottom;
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for the vendor's system idle timer (the real assembly can't be had). System-wide idle
+// time is the Windows shell's: here it is the time since the last keyboard or mouse input that WPF
+// saw in this program.
+using System;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Threading;
+
+namespace LogicNP.ShellObjects
+{
+    public class SystemIdleTimerWPF : FrameworkElement
+    {
+        readonly DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
+        DateTime lastInput = DateTime.Now;
+        bool idle;
+
+        public event EventHandler Tick;
+        public event EventHandler SystemIdle;
+        public event EventHandler SystemResume;
+
+        public SystemIdleTimerWPF()
+        {
+            timer.Tick += Timer_Tick;
+            InputManager.Current.PreProcessInput += (s, e) =>
+            {
+                if (e.StagingItem.Input is KeyboardEventArgs || e.StagingItem.Input is MouseEventArgs)
+                    OnInput();
+            };
+        }
+
+        /// <summary>Milliseconds without input after which SystemIdle is raised.</summary>
+        public int IdleTimeout { get; set; } = 60000;
+
+        public bool Enabled
+        {
+            get { return timer.IsEnabled; }
+            set { timer.IsEnabled = value; }
+        }
+
+        /// <summary>Milliseconds since the last input.</summary>
+        public int SystemIdleTime
+        {
+            get { return (int)(DateTime.Now - lastInput).TotalMilliseconds; }
+        }
+
+        void OnInput()
+        {
+            lastInput = DateTime.Now;
+            if (idle && Enabled)
+            {
+                idle = false;
+                if (SystemResume != null)
+                    SystemResume(this, EventArgs.Empty);
+            }
+        }
+
+        void Timer_Tick(object sender, EventArgs e)
+        {
+            if (Tick != null)
+                Tick(this, EventArgs.Empty);
+            if (!idle && SystemIdleTime >= IdleTimeout)
+            {
+                idle = true;
+                if (SystemIdle != null)
+                    SystemIdle(this, EventArgs.Empty);
+            }
+        }
+    }
+}
