@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Microsoft.Windows.Design.Features;
 using Microsoft.Windows.Design.Metadata;
-using Microsoft.Windows.Design.PropertyEditing;
 using Microsoft.Windows.Design.Interaction;
 
 namespace LogicNP.FolderViewControl.WPF.VisualStudio.Design

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Microsoft.Windows.Design.Interaction;
-using Microsoft.Windows.Design.Model;
 
 using LogicNP.ShComboBoxControl.WPF;
 

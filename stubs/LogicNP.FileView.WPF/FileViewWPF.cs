@@ -18,7 +18,7 @@ using Microsoft.VisualBasic.FileIO;
 
 namespace LogicNP.FileViewControl
 {
-    public class FileViewWPF : ContentControl
+    public class FileViewWPF : LogicNP.DesignTime.DesignTimeControl<FileViewWPF>
     {
         static readonly string[] ViewCaptions = { "Large Icons", "Small Icons", "List", "Details", "Thumbnails", "Tiles" };
         static readonly string[] PictureExtensions = { ".bmp", ".gif", ".ico", ".jpeg", ".jpg", ".png", ".tif", ".tiff" };

@@ -59,7 +59,7 @@ namespace LogicNP.FolderViewControl
 
 namespace LogicNP.FolderViewControl.WPF
 {
-    public class FolderViewWPF : ContentControl
+    public class FolderViewWPF : LogicNP.DesignTime.DesignTimeControl<FolderViewWPF>
     {
         readonly TreeView tree = new TreeView();
 

@@ -55,7 +55,7 @@ namespace LogicNP.ShComboBoxControl
         }
     }
 
-    public class ShComboBoxWPF : ContentControl
+    public class ShComboBoxWPF : LogicNP.DesignTime.DesignTimeControl<ShComboBoxWPF>
     {
         // Height of one line of the open list.
         const double LineHeight = 20;
