@@ -46,7 +46,6 @@ namespace LogicNP.FileViewControl
 
         public FileViewWPF()
         {
-            Grid.SetIsSharedSizeScope(this, true);
             DockPanel panel = new DockPanel();
             DockPanel.SetDock(header, Dock.Top);
             panel.Children.Add(header);
@@ -263,7 +262,8 @@ namespace LogicNP.FileViewControl
         {
             bool vertical = viewStyle == ViewStyles.List;
             FrameworkElementFactory panel = new FrameworkElementFactory(viewStyle == ViewStyles.Details ? typeof(StackPanel) : typeof(WrapPanel));
-            panel.SetValue(WrapPanel.OrientationProperty, vertical ? Orientation.Vertical : Orientation.Horizontal);
+            if (viewStyle != ViewStyles.Details)
+                panel.SetValue(WrapPanel.OrientationProperty, vertical ? Orientation.Vertical : Orientation.Horizontal);
             listView.ItemsPanel = new ItemsPanelTemplate(panel);
             ScrollViewer.SetHorizontalScrollBarVisibility(listView, vertical || viewStyle == ViewStyles.Details ? ScrollBarVisibility.Auto : ScrollBarVisibility.Disabled);
             ScrollViewer.SetVerticalScrollBarVisibility(listView, vertical ? ScrollBarVisibility.Disabled : ScrollBarVisibility.Auto);

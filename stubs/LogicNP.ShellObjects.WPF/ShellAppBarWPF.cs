@@ -32,6 +32,7 @@ namespace LogicNP.ShellObjects
 
     public class ShellAppBarWPF : FrameworkElement
     {
+        const int WM_ENTERSIZEMOVE = 0x0231;
         const int WM_EXITSIZEMOVE = 0x0232;
         // What stays on screen of an auto-hidden bar.
         const double HiddenStrip = 3;
@@ -43,6 +44,7 @@ namespace LogicNP.ShellObjects
         bool isAutoHidden;
         bool allowResize = true;
         bool alwaysOnTop;
+        Size sizeBeforeDrag;
 
         public event EventHandler DockingEdgeChanged;
 
@@ -203,26 +205,25 @@ namespace LogicNP.ShellObjects
         }
 
         /// <summary>
-        /// When the user ends a drag of the window, it docks to the edge that the mouse is nearest
+        /// When the user ends a drag (not a resize) of the window, it docks to the edge that the mouse is nearest
         /// (within a quarter of the work area), or undocks in the middle, where allowed; else it
         /// goes back to its edge.
         /// </summary>
         IntPtr HostWindowHook(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
+            if (msg == WM_ENTERSIZEMOVE)
+                sizeBeforeDrag = hostWindow.RenderSize;
             if (msg == WM_EXITSIZEMOVE)
             {
                 Point mouse = hostWindow.PointToScreen(Mouse.GetPosition(hostWindow));
                 DockingEdges target = EdgeAt(mouse);
                 DragDockingEdges allowed = target == DockingEdges.None ? DragDockingEdges.None
                     : (DragDockingEdges)(1 << (int)target);
-                if (target != dockingEdge && (AllowedDragDockingEdges & allowed) != 0)
-                {
+                bool dragged = hostWindow.RenderSize == sizeBeforeDrag;
+                if (dragged && target != dockingEdge && (AllowedDragDockingEdges & allowed) != 0)
                     DockingEdge = target;
-                }
-                else
-                {
+                else if (dockingEdge != DockingEdges.None)
                     Dock();
-                }
             }
             return IntPtr.Zero;
         }
