@@ -239,12 +239,14 @@ namespace LogicNP.FileViewControl
                 BeforeFill(this, EventArgs.Empty);
             DirectoryInfo folder = new DirectoryInfo(currentFolder);
             List<FileSystemInfo> entries = new List<FileSystemInfo>();
+            // A file that more than one pattern matches is listed once.
+            HashSet<string> listed = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             try
             {
                 if (showFolders)
                     entries.AddRange(folder.GetDirectories());
                 foreach (string pattern in filePattern.Split(';'))
-                    entries.AddRange(folder.GetFiles(pattern.Trim()).Where(f => !entries.Any(e => e.FullName == f.FullName)));
+                    entries.AddRange(folder.GetFiles(pattern.Trim()).Where(f => listed.Add(f.FullName)));
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
