@@ -2,8 +2,8 @@
 // window to an edge of the screen's work area with plain WPF; it does not register a Windows app bar.
 using System;
 using System.Windows;
-using System.Windows.Input;
 using System.Windows.Interop;
+using System.Windows.Threading;
 
 namespace LogicNP.ShellObjects
 {
@@ -39,14 +39,24 @@ namespace LogicNP.ShellObjects
 
         Window hostWindow;
         DockingEdges dockingEdge = DockingEdges.None;
-        Rect undockedBounds;
+        // Where the window was before it was docked; empty while it is undocked and left where it is.
+        Rect undockedBounds = Rect.Empty;
+        // The bar's thickness: its width on Left/Right, its height on Top/Bottom.
+        Size barSize;
         bool autoHide;
         bool isAutoHidden;
         bool allowResize = true;
         bool alwaysOnTop;
         Size sizeBeforeDrag;
+        // While AutoHide is on, compares the pointer with the window's bounds.
+        readonly DispatcherTimer pointerTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(100) };
 
         public event EventHandler DockingEdgeChanged;
+
+        public ShellAppBarWPF()
+        {
+            pointerTimer.Tick += PointerTimer_Tick;
+        }
 
         public DragDockingEdges AllowedDragDockingEdges { get; set; } =
             DragDockingEdges.None | DragDockingEdges.Left | DragDockingEdges.Top | DragDockingEdges.Right | DragDockingEdges.Bottom;
@@ -56,16 +66,9 @@ namespace LogicNP.ShellObjects
             get { return hostWindow; }
             set
             {
-                if (hostWindow != null)
-                {
-                    hostWindow.MouseEnter -= HostWindow_MouseEnter;
-                    hostWindow.MouseLeave -= HostWindow_MouseLeave;
-                }
                 hostWindow = value;
                 if (hostWindow == null)
                     return;
-                hostWindow.MouseEnter += HostWindow_MouseEnter;
-                hostWindow.MouseLeave += HostWindow_MouseLeave;
                 HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(hostWindow).EnsureHandle());
                 source.AddHook(HostWindowHook);
                 hostWindow.Topmost = alwaysOnTop;
@@ -82,7 +85,10 @@ namespace LogicNP.ShellObjects
                 if (value == dockingEdge)
                     return;
                 if (dockingEdge == DockingEdges.None && hostWindow != null)
-                    undockedBounds = new Rect(hostWindow.Left, hostWindow.Top, hostWindow.Width, hostWindow.Height);
+                {
+                    undockedBounds = new Rect(hostWindow.Left, hostWindow.Top, hostWindow.ActualWidth, hostWindow.ActualHeight);
+                    barSize = undockedBounds.Size;
+                }
                 dockingEdge = value;
                 isAutoHidden = false;
                 Dock();
@@ -98,6 +104,7 @@ namespace LogicNP.ShellObjects
             {
                 autoHide = value;
                 isAutoHidden = false;
+                pointerTimer.IsEnabled = value;
                 Dock();
             }
         }
@@ -135,9 +142,8 @@ namespace LogicNP.ShellObjects
         }
 
         /// <summary>
-        /// Puts the host window against its edge of the work area, stretched along it; a docked bar
-        /// that auto-hides goes there only when the mouse leaves it. Undocking restores the size
-        /// and place the window had before it was docked.
+        /// Puts the host window against its edge of the work area, stretched along it, at the bar's
+        /// thickness. Undocking restores the size and place the window had before it was docked.
         /// </summary>
         void Dock()
         {
@@ -154,24 +160,23 @@ namespace LogicNP.ShellObjects
                         w.Top = undockedBounds.Top;
                         w.Width = undockedBounds.Width;
                         w.Height = undockedBounds.Height;
+                        undockedBounds = Rect.Empty;
                     }
                     return;
                 case DockingEdges.Left:
                 case DockingEdges.Right:
                     w.Top = area.Top;
                     w.Height = area.Height;
+                    w.Width = barSize.Width;
                     w.Left = dockingEdge == DockingEdges.Left ? area.Left : area.Right - w.Width;
                     break;
                 default:
                     w.Left = area.Left;
                     w.Width = area.Width;
+                    w.Height = barSize.Height;
                     w.Top = dockingEdge == DockingEdges.Top ? area.Top : area.Bottom - w.Height;
                     break;
             }
-            if (!autoHide)
-                return;
-            if (!w.IsMouseOver || isAutoHidden)
-                SlideAway();
         }
 
         void SlideAway()
@@ -189,25 +194,40 @@ namespace LogicNP.ShellObjects
                 w.Top = area.Bottom - HiddenStrip;
         }
 
-        void HostWindow_MouseEnter(object sender, MouseEventArgs e)
+        /// <summary>
+        /// An auto-hiding bar slides away when the pointer leaves the window's whole rectangle, title
+        /// bar included, and comes back when the pointer touches the strip left in the work area.
+        /// </summary>
+        void PointerTimer_Tick(object sender, EventArgs e)
         {
-            if (isAutoHidden)
+            if (hostWindow == null || !hostWindow.IsVisible || dockingEdge == DockingEdges.None)
+                return;
+            Rect bounds = new Rect(hostWindow.Left, hostWindow.Top, hostWindow.ActualWidth, hostWindow.ActualHeight);
+            bounds.Intersect(SystemParameters.WorkArea);
+            bool pointerOver = bounds.Contains(PointerOnScreen());
+            if (isAutoHidden && pointerOver)
             {
                 isAutoHidden = false;
                 Dock();
             }
+            else if (!isAutoHidden && !pointerOver)
+                SlideAway();
         }
 
-        void HostWindow_MouseLeave(object sender, MouseEventArgs e)
+        /// <summary>
+        /// The pointer's place on screen in device-independent units, those of the work area and of
+        /// the window's bounds (Windows gives it in device pixels).
+        /// </summary>
+        Point PointerOnScreen()
         {
-            if (autoHide && dockingEdge != DockingEdges.None && !isAutoHidden)
-                SlideAway();
+            System.Drawing.Point p = System.Windows.Forms.Control.MousePosition;
+            return PresentationSource.FromVisual(hostWindow).CompositionTarget.TransformFromDevice.Transform(new Point(p.X, p.Y));
         }
 
         /// <summary>
         /// When the user ends a drag (not a resize) of the window, it docks to the edge that the mouse is nearest
         /// (within a quarter of the work area), or undocks in the middle, where allowed; else it
-        /// goes back to its edge.
+        /// goes back to its edge. A resize of a docked bar sets its thickness.
         /// </summary>
         IntPtr HostWindowHook(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
@@ -215,11 +235,14 @@ namespace LogicNP.ShellObjects
                 sizeBeforeDrag = hostWindow.RenderSize;
             if (msg == WM_EXITSIZEMOVE)
             {
-                Point mouse = hostWindow.PointToScreen(Mouse.GetPosition(hostWindow));
-                DockingEdges target = EdgeAt(mouse);
+                DockingEdges target = EdgeAt(PointerOnScreen());
                 DragDockingEdges allowed = target == DockingEdges.None ? DragDockingEdges.None
                     : (DragDockingEdges)(1 << (int)target);
                 bool dragged = hostWindow.RenderSize == sizeBeforeDrag;
+                if (!dragged && (dockingEdge == DockingEdges.Left || dockingEdge == DockingEdges.Right))
+                    barSize.Width = hostWindow.ActualWidth;
+                else if (!dragged && dockingEdge != DockingEdges.None)
+                    barSize.Height = hostWindow.ActualHeight;
                 if (dragged && target != dockingEdge && (AllowedDragDockingEdges & allowed) != 0)
                     DockingEdge = target;
                 else if (dockingEdge != DockingEdges.None)
