@@ -1,6 +1,6 @@
 using System.Windows;
 
-// The line below should be added to use FileView for WPF
+// The line below should be added to use the file view
 using LogicNP.FileViewControl;
 
 namespace Customization

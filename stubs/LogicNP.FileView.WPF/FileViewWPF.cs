@@ -1,7 +1,8 @@
 // Stand-in for the vendor's file view control (the real assembly can't be had): a WPF list of a
 // folder's items, filled with System.IO, in six layouts. The system image list, overlays and the
 // shell's own context menu verbs are the Windows shell's: the control draws its own folder and file
-// images, and its menus hold only the verbs it carries out.
+// images, and its menus hold only the verbs it carries out. FlatScrollBar (the shell's look) and
+// ShowSpecialFolders (its virtual folders) are kept, not acted on.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -22,7 +23,7 @@ namespace LogicNP.FileViewControl
     {
         static readonly string[] ViewCaptions = { "Large Icons", "Small Icons", "List", "Details", "Thumbnails", "Tiles" };
         static readonly string[] PictureExtensions = { ".bmp", ".gif", ".ico", ".jpeg", ".jpg", ".png", ".tif", ".tiff" };
-        readonly ListView listView = new ListView();
+        readonly ListView listView = new ListView { SelectionMode = SelectionMode.Extended };
         readonly Grid header = new Grid();
         readonly List<FileViewItem> items = new List<FileViewItem>();
         readonly List<ImageSource> images = new List<ImageSource> { FolderImage(), FileImage() };
@@ -36,7 +37,11 @@ namespace LogicNP.FileViewControl
         ViewStyles viewStyle = ViewStyles.LargeIcons;
         bool showCheckBoxes, showGridLines, fullRowSelect = true, allowMultipleSelection = true;
         bool showFolders = true, showHiddenItems, showInfoTips = true;
+        // Follows the current folder's changes on disk while AutoUpdate is on.
+        readonly FileSystemWatcher watcher = new FileSystemWatcher();
         Point dragStart;
+        // The item that the left button was pressed on, where a drag starts; null elsewhere.
+        ListViewItem pressed;
 
         public event EventHandler BeforeFill;
         public event EventHandler<FileViewEventArgs> AfterItemAdd;
@@ -52,11 +57,19 @@ namespace LogicNP.FileViewControl
             panel.Children.Add(listView);
             Content = panel;
             listView.AllowDrop = true;
-            listView.PreviewMouseLeftButtonDown += (s, e) => dragStart = e.GetPosition(listView);
+            listView.PreviewMouseLeftButtonDown += (s, e) =>
+            {
+                dragStart = e.GetPosition(listView);
+                pressed = ItemsControl.ContainerFromElement(listView, (DependencyObject)e.OriginalSource) as ListViewItem;
+            };
             listView.PreviewMouseMove += ListView_PreviewMouseMove;
             listView.Drop += ListView_Drop;
             listView.KeyDown += ListView_KeyDown;
             listView.MouseRightButtonUp += ListView_MouseRightButtonUp;
+            watcher.Created += Watcher_Changed;
+            watcher.Deleted += Watcher_Changed;
+            watcher.Changed += Watcher_Changed;
+            watcher.Renamed += Watcher_Changed;
             Loaded += (s, e) =>
             {
                 if (currentFolder == null)
@@ -74,8 +87,17 @@ namespace LogicNP.FileViewControl
         public bool TrackSelect { get; set; }
         public bool HotTracking { get; set; }
         public bool FlatScrollBar { get; set; }
-        public bool AutoUpdate { get; set; }
         public bool ShowSpecialFolders { get; set; }
+
+        public bool AutoUpdate
+        {
+            get { return watcher.EnableRaisingEvents; }
+            set
+            {
+                watcher.Path = CurrentFolder;
+                watcher.EnableRaisingEvents = value;
+            }
+        }
 
         public bool ShowGridLines { get { return showGridLines; } set { showGridLines = value; ShowItems(); } }
         public bool ShowCheckBoxes { get { return showCheckBoxes; } set { showCheckBoxes = value; ShowItems(); } }
@@ -110,6 +132,7 @@ namespace LogicNP.FileViewControl
                 if (!Directory.Exists(value))
                     return;
                 currentFolder = Path.GetFullPath(value);
+                watcher.Path = currentFolder;
                 if (startingFolder == null)
                     startingFolder = currentFolder;
                 RefreshView();
@@ -172,8 +195,7 @@ namespace LogicNP.FileViewControl
             string path = Path.Combine(CurrentFolder, "New Folder");
             for (int n = 2; Directory.Exists(path) || File.Exists(path); n++)
                 path = Path.Combine(CurrentFolder, "New Folder (" + n + ")");
-            Directory.CreateDirectory(path);
-            RefreshView();
+            OnDisk(() => Directory.CreateDirectory(path));
             FileViewItem item = items.FirstOrDefault(i => i.Info != null && i.Info.FullName == path);
             if (item == null)
                 return;
@@ -248,7 +270,8 @@ namespace LogicNP.FileViewControl
                 foreach (string pattern in filePattern.Split(';'))
                     entries.AddRange(folder.GetFiles(pattern.Trim()).Where(f => listed.Add(f.FullName)));
             }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            // A pattern that a path can't hold matches nothing.
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException)
             {
             }
             foreach (FileSystemInfo entry in entries)
@@ -288,6 +311,14 @@ namespace LogicNP.FileViewControl
                 if (showInfoTips && item.Info != null)
                     container.ToolTip = item.Info.FullName + "\n" + TypeText(item) + "\n" + item.Info.LastWriteTime;
                 container.MouseDoubleClick += (s, e) => Open(item);
+                container.MouseEnter += (s, e) =>
+                {
+                    if (TrackSelect)
+                        listView.SelectedItem = container;
+                    if (HotTracking)
+                        container.Foreground = Brushes.Blue;
+                };
+                container.MouseLeave += (s, e) => container.ClearValue(ForegroundProperty);
                 container.PreviewMouseLeftButtonDown += (s, e) =>
                 {
                     // Without full-row select a Details row is picked by its name only.
@@ -467,7 +498,7 @@ namespace LogicNP.FileViewControl
         void ListView_PreviewMouseMove(object sender, MouseEventArgs e)
         {
             Vector moved = e.GetPosition(listView) - dragStart;
-            if (!AllowDragDrop || e.LeftButton != MouseButtonState.Pressed ||
+            if (pressed == null || !AllowDragDrop || e.LeftButton != MouseButtonState.Pressed ||
                 Math.Abs(moved.X) < SystemParameters.MinimumHorizontalDragDistance && Math.Abs(moved.Y) < SystemParameters.MinimumVerticalDragDistance)
                 return;
             List<FileViewItem> selected = Selected();
@@ -479,13 +510,13 @@ namespace LogicNP.FileViewControl
         void ListView_Drop(object sender, DragEventArgs e)
         {
             if (AllowDragDrop && e.Data.GetDataPresent(DataFormats.FileDrop))
-                CopyHere((string[])e.Data.GetData(DataFormats.FileDrop), false);
+                CopyHere((string[])e.Data.GetData(DataFormats.FileDrop));
         }
 
         /// <summary>
-        /// Copies (or moves) the files and folders into the current folder.
+        /// Copies the files and folders into the current folder.
         /// </summary>
-        void CopyHere(IEnumerable<string> paths, bool move)
+        void CopyHere(IEnumerable<string> paths)
         {
             OnDisk(() =>
             {
@@ -495,15 +526,9 @@ namespace LogicNP.FileViewControl
                     if (string.Equals(path, target, StringComparison.OrdinalIgnoreCase))
                         continue;
                     if (Directory.Exists(path))
-                    {
-                        if (move) FileSystem.MoveDirectory(path, target);
-                        else FileSystem.CopyDirectory(path, target);
-                    }
+                        FileSystem.CopyDirectory(path, target);
                     else
-                    {
-                        if (move) FileSystem.MoveFile(path, target);
-                        else FileSystem.CopyFile(path, target);
-                    }
+                        FileSystem.CopyFile(path, target);
                 }
             });
         }
@@ -542,10 +567,10 @@ namespace LogicNP.FileViewControl
                     return;
                 done = true;
                 container.Content = shown;
-                string target = Path.Combine(Path.GetDirectoryName(item.Info.FullName), box.Text);
                 if (commit && box.Text.Length > 0 && box.Text != item.DisplayName)
                     OnDisk(() =>
                     {
+                        string target = Path.Combine(Path.GetDirectoryName(item.Info.FullName), box.Text);
                         if (item.IsFolder)
                             Directory.Move(item.Info.FullName, target);
                         else
@@ -565,8 +590,8 @@ namespace LogicNP.FileViewControl
         }
 
         /// <summary>
-        /// Changes the disk, then shows the folder anew; a failure is told to the user, as the
-        /// shell would.
+        /// Changes the disk, then shows the folder anew; a failure, or a name that a path can't
+        /// hold, is told to the user, as the shell would.
         /// </summary>
         void OnDisk(Action change)
         {
@@ -574,7 +599,7 @@ namespace LogicNP.FileViewControl
             {
                 change();
             }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
             {
                 MessageBox.Show(e.Message, "File View", MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -617,14 +642,6 @@ namespace LogicNP.FileViewControl
                 ViewStyles style = (ViewStyles)i;
                 view.SubMenu.AddVerb(ViewCaptions[i], () => ViewStyle = style).Checked = style == viewStyle;
             }
-            menu.AddVerb("Refresh", RefreshView);
-            menu.AddVerb("Paste", () =>
-            {
-                StringCollection files = Clipboard.GetFileDropList();
-                MemoryStream effect = Clipboard.GetData("Preferred DropEffect") as MemoryStream;
-                CopyHere(files.Cast<string>(), effect != null && (effect.ReadByte() & (int)DragDropEffects.Move) != 0);
-            }).Enabled = Clipboard.ContainsFileDropList();
-            menu.AddVerb("New Folder", () => CreateNewFolder(true));
             return menu;
         }
 
@@ -643,6 +660,15 @@ namespace LogicNP.FileViewControl
                     "\nModified: " + info.LastWriteTime + "\nAttributes: " + info.Attributes, "Properties");
             });
             return menu;
+        }
+
+        /// <summary>
+        /// AutoUpdate: a change in the current folder, on the watcher's thread, refreshes the view on
+        /// the control's own.
+        /// </summary>
+        void Watcher_Changed(object sender, FileSystemEventArgs e)
+        {
+            Dispatcher.BeginInvoke(new Action(RefreshView));
         }
 
         static void ToClipboard(List<FileViewItem> selected, DragDropEffects effect)

@@ -13,6 +13,7 @@ namespace LogicNP.FileViewControl
         internal readonly Action Verb;
         internal ShellMenu Owner;
         ShellMenu subMenu;
+        bool defaultItem;
 
         internal ShellMenuItem(string caption, Action verb)
         {
@@ -24,7 +25,20 @@ namespace LogicNP.FileViewControl
         public string Caption { get; set; }
         public bool Checked { get; set; }
         public bool Enabled { get; set; }
-        public bool DefaultItem { get; set; }
+
+        /// <summary>
+        /// A menu has one default item: setting it clears it on the others.
+        /// </summary>
+        public bool DefaultItem
+        {
+            get { return defaultItem; }
+            set
+            {
+                if (value)
+                    Owner.Items.ForEach(other => other.defaultItem = false);
+                defaultItem = value;
+            }
+        }
 
         public bool HasSubMenu
         {
