@@ -21,7 +21,8 @@ namespace Starter
     }
 
     /// <summary>
-    /// The COM IMalloc interface of the shell's allocator, which frees the PIDLs it hands out.
+    /// The COM IMalloc interface of the shell's allocator, which frees the PIDLs it hands out;
+    /// declared up to Free, the last of its methods that BrowseFolder calls.
     /// </summary>
     [ComImport]
     [SuppressUnmanagedCodeSecurity]
@@ -35,11 +36,5 @@ namespace Starter
         IntPtr Realloc(IntPtr pv, int cb);
         [PreserveSig]
         void Free(IntPtr pv);
-        [PreserveSig]
-        int GetSize(IntPtr pv);
-        [PreserveSig]
-        short DidAlloc(IntPtr pv);
-        [PreserveSig]
-        void HeapMinimize();
     }
 }

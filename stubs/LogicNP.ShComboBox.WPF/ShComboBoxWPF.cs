@@ -131,8 +131,11 @@ namespace LogicNP.ShComboBoxControl
 
         public void SetPath(string path)
         {
-            if (Directory.Exists(path))
-                Fill(Path.GetFullPath(path));
+            if (!Directory.Exists(path))
+                return;
+            // Trailing separators are trimmed, except on a drive root ("C:\").
+            string full = Path.GetFullPath(path);
+            Fill(full == Path.GetPathRoot(full) ? full : full.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
         }
 
         public void GoUp()

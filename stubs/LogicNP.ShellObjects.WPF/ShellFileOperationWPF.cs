@@ -105,7 +105,8 @@ namespace LogicNP.ShellObjects
                     {
                         step(sources[n]);
                     }
-                    catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+                    // A name that a path can't hold is refused as a failed step is.
+                    catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
                     {
                         MessageBox.Show(e.Message, verb, MessageBoxButton.OK, MessageBoxImage.Error);
                         break;

@@ -22,6 +22,7 @@ namespace LogicNP.ShellObjects
         readonly Forms.NotifyIcon notifyIcon = new Forms.NotifyIcon();
         string tooltip = "";
         bool balloonStyle;
+        // A balloon asked for and not yet closed.
         bool balloonShown;
 
         public event EventHandler BalloonShow;
@@ -44,14 +45,24 @@ namespace LogicNP.ShellObjects
             notifyIcon.MouseUp += (s, e) => { if (MouseUp != null) MouseUp(this, e); };
             notifyIcon.MouseMove += (s, e) =>
             {
-                if (balloonStyle && !balloonShown)
-                    notifyIcon.ShowBalloonTip(BalloonTimeout, BalloonTitle, BalloonText, Forms.ToolTipIcon.Info);
+                // NotifyIcon refuses an empty text and a negative timeout: no balloon, the least timeout.
+                if (balloonStyle && !balloonShown && !string.IsNullOrEmpty(BalloonText))
+                {
+                    balloonShown = true;
+                    notifyIcon.ShowBalloonTip(Math.Max(BalloonTimeout, 0), BalloonTitle, BalloonText, Forms.ToolTipIcon.Info);
+                }
                 if (MouseMove != null)
                     MouseMove(this, e);
             };
-            notifyIcon.BalloonTipShown += (s, e) => { balloonShown = true; Raise(BalloonShow, e); };
+            notifyIcon.BalloonTipShown += (s, e) => Raise(BalloonShow, e);
             notifyIcon.BalloonTipClicked += (s, e) => { balloonShown = false; Raise(BalloonUserClick, e); };
-            notifyIcon.BalloonTipClosed += (s, e) => { balloonShown = false; Raise(BalloonHideTimeout, e); };
+            notifyIcon.BalloonTipClosed += (s, e) =>
+            {
+                // After BalloonHide the balloon is no longer up.
+                if (balloonShown)
+                    Raise(BalloonHideTimeout, e);
+                balloonShown = false;
+            };
             Dispatcher.ShutdownStarted += (s, e) => notifyIcon.Dispose();
         }
 

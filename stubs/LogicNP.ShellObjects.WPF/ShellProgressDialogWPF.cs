@@ -1,6 +1,6 @@
 // Stand-in for the vendor's progress dialog component (the real assembly can't be had): a WPF
 // window on a UI thread of its own, so that it stays painted and cancelable while its caller's
-// thread is busy. The animation is kept by name, not played.
+// thread is busy. The animation is not played: its name is shown where the shell would play it.
 using System;
 using System.Threading;
 using System.Windows;
@@ -132,6 +132,7 @@ namespace LogicNP.ShellObjects
 
         void CreateDialog(IntPtr ownerHandle)
         {
+            TextBlock animationText = new TextBlock { Text = Animation.ToString(), Margin = new Thickness(0, 0, 0, 8) };
             line1Text = new TextBlock { Text = line1, Margin = new Thickness(0, 0, 0, 4) };
             line2Text = new TextBlock { Text = line2, Margin = new Thickness(0, 0, 0, 8) };
             progressBar = new ProgressBar { Height = 16, Margin = new Thickness(0, 0, 0, 8) };
@@ -147,7 +148,7 @@ namespace LogicNP.ShellObjects
                 line2Text.Text = "Cancelling...";
             };
             StackPanel panel = new StackPanel { Margin = new Thickness(12) };
-            foreach (UIElement element in new UIElement[] { line1Text, line2Text, progressBar, timeText, cancel })
+            foreach (UIElement element in new UIElement[] { animationText, line1Text, line2Text, progressBar, timeText, cancel })
                 panel.Children.Add(element);
             dialog = new Window
             {

@@ -1,6 +1,6 @@
 // Stand-in for the vendor's system idle timer (the real assembly can't be had). System-wide idle
-// time is the Windows shell's: here it is the time since the last keyboard or mouse input that WPF
-// saw in this program.
+// time is the Windows shell's: here it is the time since the last key, mouse button, wheel or pointer
+// move that WPF saw in this program.
 using System;
 using System.Windows;
 using System.Windows.Input;
@@ -12,6 +12,7 @@ namespace LogicNP.ShellObjects
     {
         readonly DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
         DateTime lastInput = DateTime.Now;
+        System.Drawing.Point pointer = System.Windows.Forms.Control.MousePosition;
         bool idle;
 
         public event EventHandler Tick;
@@ -23,7 +24,9 @@ namespace LogicNP.ShellObjects
             timer.Tick += Timer_Tick;
             InputManager.Current.PreProcessInput += (s, e) =>
             {
-                if (e.StagingItem.Input is KeyboardEventArgs || e.StagingItem.Input is MouseEventArgs)
+                InputEventArgs input = e.StagingItem.Input;
+                if (input is KeyEventArgs || input is MouseButtonEventArgs || input is MouseWheelEventArgs ||
+                    input is MouseEventArgs && PointerMoved())
                     OnInput();
             };
         }
@@ -41,6 +44,18 @@ namespace LogicNP.ShellObjects
         public int SystemIdleTime
         {
             get { return (int)(DateTime.Now - lastInput).TotalMilliseconds; }
+        }
+
+        /// <summary>
+        /// WPF makes up mouse events after a layout change while the pointer stands still: those
+        /// are no input.
+        /// </summary>
+        bool PointerMoved()
+        {
+            System.Drawing.Point now = System.Windows.Forms.Control.MousePosition;
+            bool moved = now != pointer;
+            pointer = now;
+            return moved;
         }
 
         void OnInput()
