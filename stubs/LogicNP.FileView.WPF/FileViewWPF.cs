@@ -9,12 +9,14 @@ using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Threading;
 using Microsoft.VisualBasic.FileIO;
 
 namespace LogicNP.FileViewControl
@@ -39,6 +41,8 @@ namespace LogicNP.FileViewControl
         bool showFolders = true, showHiddenItems, showInfoTips = true;
         // Follows the current folder's changes on disk while AutoUpdate is on.
         readonly FileSystemWatcher watcher = new FileSystemWatcher();
+        // 1 while a refresh that the watcher asked for waits to run.
+        int refreshQueued;
         Point dragStart;
         // The item that the left button was pressed on, where a drag starts; null elsewhere.
         ListViewItem pressed;
@@ -664,11 +668,16 @@ namespace LogicNP.FileViewControl
 
         /// <summary>
         /// AutoUpdate: a change in the current folder, on the watcher's thread, refreshes the view on
-        /// the control's own.
+        /// the control's own; the changes that come before that refresh runs are shown by it too.
         /// </summary>
         void Watcher_Changed(object sender, FileSystemEventArgs e)
         {
-            Dispatcher.BeginInvoke(new Action(RefreshView));
+            if (Interlocked.Exchange(ref refreshQueued, 1) == 0)
+                Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    Interlocked.Exchange(ref refreshQueued, 0);
+                    RefreshView();
+                }), DispatcherPriority.Background);
         }
 
         static void ToClipboard(List<FileViewItem> selected, DragDropEffects effect)
