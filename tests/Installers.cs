@@ -95,7 +95,7 @@ namespace Samples.Tests
             Assert.Null(Programs.Machine.OpenSubKey("Software\\Microsoft\\VCSExpress\\9.0\\ToolboxControlsInstaller"));
             Assert.Equal(6, Items("VisualStudio\\9.0"));
             Assert.Equal(3, Items("VCSExpress\\10.0"));
-            Assert.Null(Items("VisualStudio\\11.0"));
+            Assert.Null(Programs.Machine.OpenSubKey("Software\\Microsoft\\VisualStudio\\11.0" + Counter));
 
             Programs.Run("VSInstall2005", "-u", file, "FileViewWPF", "My Controls", "", "WPF");
 
@@ -128,6 +128,12 @@ namespace Samples.Tests
             RegistryKey entry = Entry("VisualStudio\\9.0");
             Assert.Equal(file, entry.GetValue("Codebase"));
             Assert.Null(entry.GetValue("WPFControls"));
+
+            // Without the sixth argument the controls are not WPF ones.
+            Programs.Run("VSInstall2005", "-u", file, "FileView", "My Controls");
+            Assert.Null(Entry("VisualStudio\\9.0"));
+            Programs.Run("VSInstall2005", "-i", file, "FileView", "My Controls");
+            Assert.Null(Entry("VisualStudio\\9.0").GetValue("WPFControls"));
         }
 
         [Fact]

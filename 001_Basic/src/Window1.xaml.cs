@@ -47,9 +47,10 @@ namespace Basic
 
         private void btnPreviousItemInfo_Click(object sender, RoutedEventArgs e)
         {
-            LogicNP.ShComboBoxControl.ComboBoxItem cmbBoxItem = shCmbBox.SelectedItem.PreviousItem;
+            LogicNP.ShComboBoxControl.ComboBoxItem cmbBoxItem = shCmbBox.SelectedItem?.PreviousItem;
 
-            // If the selected entry has no previous item, no message is shown.
+            // If nothing is selected, or the selected entry has no previous item, no message is
+            // shown.
             if (cmbBoxItem == null)
                 return;
 
@@ -65,9 +66,10 @@ namespace Basic
 
         private void btnNextItemInfo_Click(object sender, RoutedEventArgs e)
         {
-            LogicNP.ShComboBoxControl.ComboBoxItem cmbBoxItem = shCmbBox.SelectedItem.NextItem;
+            LogicNP.ShComboBoxControl.ComboBoxItem cmbBoxItem = shCmbBox.SelectedItem?.NextItem;
 
-            // If the selected entry has no next item, no message is shown.
+            // If nothing is selected, or the selected entry has no next item, no message is
+            // shown.
             if (cmbBoxItem == null)
                 return;
 
@@ -93,15 +95,18 @@ namespace Basic
 
         private void btnSelItem_Click(object sender, RoutedEventArgs e)
         {
-            // Text that is not a base-10 integer makes Convert.ToInt32 throw, and this handler
-            // does not catch it.
-            shCmbBox.SelectItem(Convert.ToInt32(txtSelItemIndex.Text, 10));
+            // Text that is not a base-10 integer selects nothing.
+            int index;
+            if (Int32.TryParse(txtSelItemIndex.Text, out index))
+                shCmbBox.SelectItem(index);
         }
 
         private void btnSetDropDownLines_Click(object sender, RoutedEventArgs e)
         {
-            // The same parsing rule applies here as for the item index.
-            shCmbBox.DropDownLines = Convert.ToInt32(txtDropDownLines.Text, 10);
+            // Text that is not a base-10 integer leaves the number of lines as it is.
+            int lines;
+            if (Int32.TryParse(txtDropDownLines.Text, out lines))
+                shCmbBox.DropDownLines = lines;
         }
 
         private void chkEnable_Checked(object sender, RoutedEventArgs e)

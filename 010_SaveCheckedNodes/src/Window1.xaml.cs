@@ -15,6 +15,11 @@ namespace SaveCheckedNodes {
         /// </summary>
         private System.Collections.Hashtable checkedNodes = new System.Collections.Hashtable();
 
+        /// <summary>
+        /// Set when the storage file could not be read, so that closing does not overwrite it.
+        /// </summary>
+        private bool keepStorageFile;
+
         public Window1()
         {
             this.InitializeComponent();
@@ -69,15 +74,19 @@ namespace SaveCheckedNodes {
                 // Refreshing lets NodeAdd apply the loaded paths to the tree.
                 this.folderView1.RefreshView();
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                // On a read failure, the earlier set stays in use.
+                // On a read failure, the earlier set stays in use and the file is left as it is.
+                keepStorageFile = true;
+                MessageBox.Show("The checked folders could not be read: " + ex.Message, this.Title);
                 return;
             }
         }
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            if (keepStorageFile)
+                return;
             try
             {
                 // Write the checked state to the storage file
@@ -91,8 +100,9 @@ namespace SaveCheckedNodes {
                 // Overwrites the file with one path per line.
                 System.IO.File.WriteAllLines(file, paths);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("The checked folders could not be saved: " + ex.Message, this.Title);
             }
         }
     }

@@ -103,27 +103,29 @@ namespace Starter
                 return "";
             }
 
-            // SHGetPathFromIDList expects a buffer of at least MAX_PATH characters.
+            // SHGetPathFromIDList expects a buffer of at least MAX_PATH characters. It fails for a
+            // virtual folder, which has no file-system path.
             IntPtr ptrPath = Marshal.AllocHGlobal(260 * Marshal.SystemDefaultCharSize);
-            SHGetPathFromIDList(pidl, ptrPath);
+            bool hasPath = SHGetPathFromIDList(pidl, ptrPath);
 
             IMalloc objIMalloc = GetSHMalloc();
             // The PIDL comes from the shell's allocator, so it is freed through that allocator's
             // IMalloc.
             objIMalloc.Free(pidl);
 
-            // The string is copied out before ptrPath is freed below.
-            string path = Marshal.PtrToStringAuto(ptrPath);
+            // The string is copied out before ptrPath is freed below; a folder without a path
+            // gives the empty string, as a cancelled dialog does.
+            string path = hasPath ? Marshal.PtrToStringAuto(ptrPath) : "";
 
             Marshal.FreeHGlobal(ptrDisplayName);
             Marshal.FreeHGlobal(ptrPath);
 
 
             // add a backslash if missing
-            if (path.EndsWith("\\") == false)
+            if (path != "" && path.EndsWith("\\") == false)
                 path += "\\";
 
-            // The returned path always ends with a backslash, e.g. C:\Temp\.
+            // A returned path always ends with a backslash, e.g. C:\Temp\.
             return path;
         }
 

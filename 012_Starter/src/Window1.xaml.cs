@@ -25,14 +25,16 @@ namespace Starter
             // Show the FolderBrowserDialog.
             string result = BrowseFolder.GetPath("Choose a Source folder");
 
-            // GetPath returns an empty string when the dialog is cancelled, so nothing is added.
+            // GetPath returns an empty string when the dialog is cancelled or the folder has no
+            // file-system path, so nothing is added.
             if (result == "")
                 return;            
                 
                 
             // GetPath always appends a trailing backslash, so it is stripped before storing; e.g.
-            // C:\Temp\ becomes C:\Temp.
-            if (result.EndsWith(@"\"))
+            // C:\Temp\ becomes C:\Temp. A drive root such as C:\ keeps it, as C: alone names the
+            // drive's current folder.
+            if (result.EndsWith(@"\") && result != System.IO.Path.GetPathRoot(result))
             {
                 result = result.TrimEnd(new char[] { '\\' });
             }
@@ -60,14 +62,16 @@ namespace Starter
             if (result == "")
                 return;
 
+            // every selected file is added, not only the first
+            foreach (string file in folderBrowserDialog1.FileNames)
+            {
+                // add it to the shell data object for the copy/for the move
+                // or delete or rename operation
+                shellFileOperation1.SourceFiles.Add(file);
 
-            // add it to the shell data object for the copy/for the move
-            // or delete or rename operation
-            shellFileOperation1.SourceFiles.Add(result);
-
-            // add it to the list box
-            lstSource.Items.Add(result);
-
+                // add it to the list box
+                lstSource.Items.Add(file);
+            }
         }
 
         //
@@ -78,14 +82,14 @@ namespace Starter
             // Show the FolderBrowserDialog.
             string result = BrowseFolder.GetPath("Choose a Destination folder");
 
-            // An empty string means the folder dialog was cancelled.
+            // An empty string means the folder dialog was cancelled or the folder has no path.
             if (result == "")
                 return;            
                 
                 
             // Same trailing-backslash trim as for source folders, so both lists hold paths in one
             // form.
-            if (result.EndsWith(@"\"))
+            if (result.EndsWith(@"\") && result != System.IO.Path.GetPathRoot(result))
             {
                 result = result.TrimEnd(new char[] { '\\' });
             }
@@ -149,9 +153,19 @@ namespace Starter
             if (lstSource.Items.Count <= 0)
                 return;
 
-            // get the new file name based the first item in the list box
-            string str = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(lstSource.Items[0].ToString()),
+            // get the new file name based the first item in the list box; a name that a path
+            // can't hold is refused with a message
+            string str;
+            try
+            {
+                str = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(lstSource.Items[0].ToString()),
                             txtNewName.Text);
+            }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show(ex.Message, "Rename", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
 
             // add the rename file (destination); the (source) file is already added
             shellFileOperation1.DestinationFiles.Add(str);

@@ -116,9 +116,9 @@ namespace Starter {
 
             // Simulate some operation
             int loop = 1;
-            // Parse throws on empty or non-numeric text. A value of 0 or less skips the loop, so
-            // the dialog hides right after the 5 s lead-in.
-            duration = Int32.Parse(txtDuration.Text);
+            // Empty or non-numeric text counts as 0. A value of 0 or less skips the loop, so the
+            // dialog hides right after the 5 s lead-in.
+            Int32.TryParse(txtDuration.Text, out duration);
             while (loop <= duration)
             {
                 shellProgressDialog1.Line1 = "Performing step " + loop + " of " + duration;
@@ -127,7 +127,7 @@ namespace Starter {
                 loop++;
 
                 // Progress bar completion based on a completed action
-                shellProgressDialog1.SetProgress(loop, duration);
+                shellProgressDialog1.SetProgress(loop - 1, duration);
 
                 // Shows the user cancel exits the operation
                 if (shellProgressDialog1.HasUserCancelled)

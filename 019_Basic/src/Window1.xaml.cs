@@ -79,17 +79,27 @@ namespace Basic
 
             string hotKey = txtHtKy.Text;
 
-            // Hotkey text that is not a whole number is ignored and the save continues.
+            // Hotkey text that is neither a whole number nor the Hotkey text shown on loading is
+            // ignored and the save continues.
             try
             {
-                urlLnk.Hotkey = (Hotkey)Int32.Parse(hotKey);
+                urlLnk.Hotkey = (Hotkey)Enum.Parse(typeof(Hotkey), hotKey);
             }
             catch { }
 
-            // A blank or non-numeric icon index throws here, before SaveToFile, so no file is
+            // A blank or non-numeric icon index is refused here, before SaveToFile, so no file is
             // written.
-            urlLnk.IconIndex = Int32.Parse(txtIcnInx.Text);
+            int iconIndex;
+            if (!Int32.TryParse(txtIcnInx.Text, out iconIndex))
+            {
+                MessageBox.Show("The icon index must be a whole number.", "Save Shortcut");
+                return;
+            }
+            urlLnk.IconIndex = iconIndex;
             urlLnk.Description = txtDscr.Text;
+            urlLnk.Comments = txtComment.Text;
+            urlLnk.WhatsNew = txtWhtNw.Text;
+            urlLnk.Author = txtAuthor.Text;
             // Indexes follow the combo box item order: Normal, Maximized, Minimized.
             if (cmbShwCmd.SelectedIndex == 0 )
                 urlLnk.ShowCommand = ShowCommand.Normal;

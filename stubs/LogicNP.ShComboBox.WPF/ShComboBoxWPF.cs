@@ -122,10 +122,12 @@ namespace LogicNP.ShComboBoxControl
         }
 
         /// <summary>
-        /// Chooses the item at the index as the user would.
+        /// Chooses the item at the index as the user would; an index with no item is refused.
         /// </summary>
         public void SelectItem(int index)
         {
+            if (index < 0 || index >= comboBox.Items.Count)
+                return;
             comboBox.SelectedIndex = index;
         }
 

@@ -64,15 +64,21 @@ namespace VSInstall2005
         /// </summary>
         public static void ChangeCounter(string basekey, bool increament)
         {
-            // CreateSubKey opens the key and creates it if missing. Failures such as missing write
-            // access propagate to the caller.
-            RegistryKey key = Registry.LocalMachine.CreateSubKey(
+            // The key is opened for writing, not created, so no keys get created for editions
+            // that are not installed. Failures such as missing write access propagate to the
+            // caller.
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(
                 basekey + "\\Packages\\{2c298b35-07da-45f1-96a3-be55d91c8d7a}" +
-                "\\Toolbox");
+                "\\Toolbox", true);
+            // Nothing is written when the key or the value is absent.
+            if (key == null)
+            {
+                return;
+            }
             object ov = key.GetValue("Default Items");
-            // Nothing is written when the value is absent.
             if (ov == null)
             {
+                key.Close();
                 return;
             }
             // This cast throws if the value is not a DWORD, and the caller catches it.
@@ -211,6 +217,8 @@ namespace VSInstall2005
                     //split seperated by comma
                     componentNames.AddRange(SplitString(args[2], ','));
                 }
+                // The sixth argument is optional too. Without it the controls are not WPF ones.
+                bool wpf = args.Length > 5 && args[5] == "WPF";
                 // alreadyCreated tells the cleanup whether this run started the IDE and must quit
                 // it.
                 DTE dte = null;
@@ -235,10 +243,8 @@ namespace VSInstall2005
                             if(!install ) //uninstalling
                             {
                                 // A missing file is skipped. The assembly is loaded only for its
-                                // full name, which names the registry entry. Reading args[5]
-                                // throws when there are fewer than six arguments; this try catches
-                                // it and the file is skipped.
-                                if(File.Exists(file) && args[5] != "WPF")
+                                // full name, which names the registry entry.
+                                if(File.Exists(file) && !wpf)
                                 {
                                     Assembly asm = Assembly.LoadFrom(file);
                                     RemoveToolBox(
@@ -271,7 +277,7 @@ namespace VSInstall2005
                                 }
                                 // WPF assemblies are removed from the same nine edition roots as
                                 // the others.
-                                if(File.Exists(file) && args[5] == "WPF")
+                                if(File.Exists(file) && wpf)
                                 {
                                     Assembly asm = Assembly.LoadFrom(file);
                                     RemoveToolBox(
@@ -307,7 +313,7 @@ namespace VSInstall2005
                             {
                                 // Non-WPF entries are written without the WPFControls value.
                                 // AddToToolBox skips editions whose root key is absent.
-                                if(File.Exists(file) && args[5] != "WPF")
+                                if(File.Exists(file) && !wpf)
                                 {
                                     Assembly asm = Assembly.LoadFrom(file);
                                     AddToToolBox(
@@ -366,7 +372,7 @@ namespace VSInstall2005
                                                     file);
                                 }
                                 // WPF entries also get the WPFControls value.
-                                if(File.Exists(file) && args[5] == "WPF")
+                                if(File.Exists(file) && wpf)
                                 {
                                     Assembly asm = Assembly.LoadFrom(file);
                                     AddToToolBox(
@@ -453,7 +459,7 @@ namespace VSInstall2005
                 #region SOLUTION_BASED_TOOLBOX
                 // IDE automation runs only for non-WPF controls, and only against the VS2005
                 // ProgID.
-                if(args[5] != "WPF")
+                if(!wpf)
                 {
                     //register message filter
                     try
@@ -471,12 +477,12 @@ namespace VSInstall2005
                         //trick fails.  This repro is painful!
                         try 
                         {
-                            // GetTempFileName creates an empty file in the temp folder, and only
-                            // its base name is kept. For example, "tmp1A2B.tmp" yields the project
-                            // folder "<temp>\tmp1A2B".
+                            // GetRandomFileName creates no file, and only its base name is kept.
+                            // For example, "x1a2b3c4.d5e" yields the project folder
+                            // "<temp>\x1a2b3c4".
                             string slnFile = 
                                     Path.GetFileNameWithoutExtension(
-                                    Path.GetTempFileName());
+                                    Path.GetRandomFileName());
                             string tempFolder = String.Format("{0}{1}", 
                                     Path.GetTempPath(), 
                                     slnFile);
