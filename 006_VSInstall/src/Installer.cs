@@ -58,8 +58,8 @@ namespace VSInstall
 			{
 				// An edition counts as installed only if its EnvDTE assembly loads. Any load
 				// failure means not installed.
-				Assembly o = Assembly.Load("EnvDTE, Version=7.0.3300.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-				if (o == null) return false;
+				Assembly assembly = Assembly.Load("EnvDTE, Version=7.0.3300.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+				if (assembly == null) return false;
 			}
 			catch 
 			{
@@ -72,10 +72,10 @@ namespace VSInstall
 
 			try
 			{
-				Assembly o = Assembly.Load("EnvDTE, Version=8.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-				if (o == null) return false;
-				o = Assembly.Load("EnvDTE80, Version=8.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-				if (o == null) return false;
+				Assembly assembly = Assembly.Load("EnvDTE, Version=8.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+				if (assembly == null) return false;
+				assembly = Assembly.Load("EnvDTE80, Version=8.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+				if (assembly == null) return false;
 			}
 			catch 
 			{
@@ -144,13 +144,13 @@ namespace VSInstall
 
 					// This is reached only when the first argument is -i. args[3] is the product
 					// name and args[4] is a picture file path.
-					ToolBoxInfo z = new ToolBoxInfo();
-					z.pictureBox1.Image = Image.FromFile(args[4]);
-					z.label1.Text = "Controls from " + args[3] + " have been added to" +
+					ToolBoxInfo toolBoxInfo = new ToolBoxInfo();
+					toolBoxInfo.pictureBox1.Image = Image.FromFile(args[4]);
+					toolBoxInfo.label1.Text = "Controls from " + args[3] + " have been added to" +
 						" the toolbox of all installed versions" +
 						" of Visual Studio.Net and are" +
 						" ready to be used in your forms";
-					z.ShowDialog();
+					toolBoxInfo.ShowDialog();
 				}
 			}
 			catch{}
@@ -260,31 +260,31 @@ namespace VSInstall
 			try
 			{
 
-				Bitmap i = this.pictureBox1.Image as Bitmap;
+				Bitmap image = this.pictureBox1.Image as Bitmap;
 				e.Graphics.FillRectangle(SystemBrushes.Control, this.ClientRectangle);
 				// Smaller images are centred unscaled. Larger ones are fitted to the box, keeping
 				// their aspect. For example, a 498x387 image in the 249x387 box is wider (498*387
 				// > 387*249), so it is drawn 249x193 at y = (387-193)/2 = 97.
-				if (i.Width < this.pictureBox1.Width && i.Height < this.pictureBox1.Height)
+				if (image.Width < this.pictureBox1.Width && image.Height < this.pictureBox1.Height)
 				{
-					e.Graphics.DrawImage(i, (this.pictureBox1.Width - i.Width)/2, (this.pictureBox1.Height - i.Height)/2);
+					e.Graphics.DrawImage(image, (this.pictureBox1.Width - image.Width)/2, (this.pictureBox1.Height - image.Height)/2);
 				}
 				else
-					if (i.Width * this.pictureBox1.Height > i.Height *this.pictureBox1.Width)
+					if (image.Width * this.pictureBox1.Height > image.Height *this.pictureBox1.Width)
 				{
 					int width = this.pictureBox1.Width;
-					int height = (i.Height * width) / i.Width;
+					int height = (image.Height * width) / image.Width;
 					int y = (this.pictureBox1.Height - height)/2;
 					int x = 0;
-					e.Graphics.DrawImage(i, x, y, width, height);
+					e.Graphics.DrawImage(image, x, y, width, height);
 				}
 				else
 				{
 					int height = this.pictureBox1.Height;
-					int width = (i.Width * height) /i.Height;
+					int width = (image.Width * height) /image.Height;
 					int x = (this.pictureBox1.Width - width)/2;
 					int y = 0;
-					e.Graphics.DrawImage(i, x, y, width, height);
+					e.Graphics.DrawImage(image, x, y, width, height);
 				}
 			}
 			catch{}
