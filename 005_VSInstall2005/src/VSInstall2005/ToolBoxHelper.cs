@@ -118,7 +118,7 @@ namespace VSInstall2005
             // valid.
             for(int i = itemCount; i > 0;i--)
             {
-                ToolBoxItem item = tab.ToolBoxItems.Item(i as object);
+                ToolBoxItem item = tab.ToolBoxItems.Item(i);
                 // Component names were lowercased by SplitString, so item names are lowercased to
                 // match.
                 if(scComponentNames.Contains(item.Name.ToLower()))
@@ -127,7 +127,7 @@ namespace VSInstall2005
                 }
             }
             // True only when the Pointer item is all that remains in the tab.
-            if(tab.ToolBoxItems.Count == 1 && tab.ToolBoxItems.Item(1 as object).Name == "Pointer")
+            if(tab.ToolBoxItems.Count == 1 && tab.ToolBoxItems.Item(1).Name == "Pointer")
             {
                 return true;
             }
