@@ -113,22 +113,22 @@ namespace Basic
         {
             // Both Checked and Unchecked are wired to this handler, so it reads the box's current
             // state instead of relying on which event fired.
-            shCmbBox.IsEnabled = (bool)chkEnable.IsChecked.Value;
+            shCmbBox.IsEnabled = chkEnable.IsChecked.Value;
         }
 
         private void chkShowFiles_Checked(object sender, RoutedEventArgs e)
         {
-            shCmbBox.ShowFile = (bool)chkShowFiles.IsChecked.Value;
+            shCmbBox.ShowFile = chkShowFiles.IsChecked.Value;
         }
 
         private void chkShowOverlayIcons_Checked(object sender, RoutedEventArgs e)
         {
-            shCmbBox.ShowOverlayIcon = (bool)chkShowOverlayIcons.IsChecked.Value;
+            shCmbBox.ShowOverlayIcon = chkShowOverlayIcons.IsChecked.Value;
         }
 
         private void chkShowFullPath_Checked(object sender, RoutedEventArgs e)
         {
-            shCmbBox.ShowFullPath = (bool)chkShowFullPath.IsChecked.Value;
+            shCmbBox.ShowFullPath = chkShowFullPath.IsChecked.Value;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
