@@ -53,17 +53,17 @@ namespace Starter
         private void btnSrcFile_Click(object sender, RoutedEventArgs e)
         {
             // Show the OpenFileDialog.
-            System.Windows.Forms.OpenFileDialog folderBrowserDialog1 = new System.Windows.Forms.OpenFileDialog();
-            folderBrowserDialog1.Multiselect = true;
-            folderBrowserDialog1.ShowDialog();
-            string result = folderBrowserDialog1.FileName;
+            System.Windows.Forms.OpenFileDialog openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+            openFileDialog1.Multiselect = true;
+            openFileDialog1.ShowDialog();
+            string result = openFileDialog1.FileName;
 
             // FileName stays empty when the file dialog is cancelled, so nothing is added.
             if (result == "")
                 return;
 
             // every selected file is added, not only the first
-            foreach (string file in folderBrowserDialog1.FileNames)
+            foreach (string file in openFileDialog1.FileNames)
             {
                 // add it to the shell data object for the copy/for the move
                 // or delete or rename operation
@@ -155,10 +155,10 @@ namespace Starter
 
             // get the new file name based the first item in the list box; a name that a path
             // can't hold is refused with a message
-            string str;
+            string newPath;
             try
             {
-                str = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(lstSource.Items[0].ToString()),
+                newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(lstSource.Items[0].ToString()),
                             txtNewName.Text);
             }
             catch (ArgumentException ex)
@@ -168,7 +168,7 @@ namespace Starter
             }
 
             // add the rename file (destination); the (source) file is already added
-            shellFileOperation1.DestinationFiles.Add(str);
+            shellFileOperation1.DestinationFiles.Add(newPath);
 
             // perform the rename operation
             shellFileOperation1.Rename();
