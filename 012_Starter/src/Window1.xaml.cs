@@ -256,13 +256,4 @@ namespace Starter
 
         
     }
-
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method | AttributeTargets.Interface, AllowMultiple = true, Inherited = false)]
-    public sealed class SuppressUnmanagedCodeSecurityAttribute : Attribute
-    {
-        public SuppressUnmanagedCodeSecurityAttribute() { }
-    }
-
-
-
 }
