@@ -54,9 +54,9 @@ namespace SaveCheckedNodes {
             try
             {
                 // Read the checked state from the storage file
-                string folder = System.Reflection.Assembly.GetExecutingAssembly().Location;
+                string assemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
                 // For example, "App.exe" gives "App.exe.sav".
-                string file = folder + ".sav";
+                string file = assemblyPath + ".sav";
                 if(System.IO.File.Exists(file))
                 {
                     string[] paths = System.IO.File.ReadAllLines(file);
@@ -90,8 +90,8 @@ namespace SaveCheckedNodes {
             try
             {
                 // Write the checked state to the storage file
-                string folder = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                string file = folder + ".sav";
+                string assemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+                string file = assemblyPath + ".sav";
                 System.Collections.Generic.List<string> paths = new System.Collections.Generic.List<string>();
                 foreach (object key in this.checkedNodes.Keys)
                 {
