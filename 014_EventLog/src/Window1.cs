@@ -31,25 +31,25 @@ namespace EventLog
             // The Type overload prefixes the name with Window1's namespace, so the resource must
             // be embedded as "EventLog.backimage.bmp". A missing resource gives a null stream, and
             // the Bitmap constructor then throws.
-            System.IO.Stream str =
+            System.IO.Stream stream =
                 Assembly.GetExecutingAssembly().GetManifestResourceStream
                 (typeof(Window1), "backimage.bmp");
             shellPN.BackImage =
-                new System.Drawing.Bitmap(str);
-            str.Close();
-            str = Assembly.GetExecutingAssembly().GetManifestResourceStream
+                new System.Drawing.Bitmap(stream);
+            stream.Close();
+            stream = Assembly.GetExecutingAssembly().GetManifestResourceStream
                 (typeof(Window1), "logoimage.bmp");
             shellPN.LogoImage =
-                new System.Drawing.Bitmap(str);
-            str.Close();
-            ShellPopup pp = shellPN.CreatePopup();
-            pp.VisualStyle = VisualStyles.Sunken | VisualStyles.NoClose;
-            pp.ActiveShowTime = 0;
-            pp.TextString = "Welcome to the ShellPopupNotification Advanced sample";
-            pp.ShowOptionsButton = false;
-            pp.TextVAlign = VAlignments.Bottom;
-            pp.TextHAlign = HAlignments.Right;
-            pp.Show();
+                new System.Drawing.Bitmap(stream);
+            stream.Close();
+            ShellPopup popup = shellPN.CreatePopup();
+            popup.VisualStyle = VisualStyles.Sunken | VisualStyles.NoClose;
+            popup.ActiveShowTime = 0;
+            popup.TextString = "Welcome to the ShellPopupNotification Advanced sample";
+            popup.ShowOptionsButton = false;
+            popup.TextVAlign = VAlignments.Bottom;
+            popup.TextHAlign = HAlignments.Right;
+            popup.Show();
             // From here on the settings are for pop-ups opened by the button: 170 by 170 instead
             // of the welcome pop-up's 350 by 120.
             shellPN.AutoPositioningDirection = AutoPositioningDirections.BottomLeft;
