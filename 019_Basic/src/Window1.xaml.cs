@@ -57,17 +57,17 @@ namespace Basic
 
         private void btnSaveShortcut_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.Forms.SaveFileDialog ofd = new System.Windows.Forms.SaveFileDialog();
+            System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog();
 
-            ofd.DefaultExt = "url";
-            ofd.FileName = "doc1";
-            ofd.Filter = "Internet Shortcuts(*.url)|*.url";
-            ofd.Title = "Save Shortcut";
+            sfd.DefaultExt = "url";
+            sfd.FileName = "doc1";
+            sfd.Filter = "Internet Shortcuts(*.url)|*.url";
+            sfd.Title = "Save Shortcut";
 
-            if ( ofd.ShowDialog() != System.Windows.Forms.DialogResult.OK )
+            if ( sfd.ShowDialog() != System.Windows.Forms.DialogResult.OK )
                 return;
 
-            if ( ofd.FileName == "" )
+            if ( sfd.FileName == "" )
                 return;
 
             // Runs before the assignments below, so it cannot wipe them.
@@ -108,7 +108,7 @@ namespace Basic
             else
                 urlLnk.ShowCommand = ShowCommand.ShowMinimizedNoFocus;
 
-            urlLnk.SaveToFile( ofd.FileName );
+            urlLnk.SaveToFile( sfd.FileName );
 
         }
 
