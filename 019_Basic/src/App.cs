@@ -11,12 +11,7 @@ namespace Basic {
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
         public void InitializeComponent() {
-            
-            #line 1 "..\..\App.xaml"
             this.StartupUri = new System.Uri("Window1.xaml", System.UriKind.Relative);
-            
-            #line default
-            #line hidden
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
